@@ -36,7 +36,8 @@ public class LevelUI : MonoBehaviour
 
     bl_SceneLoader loader;
 
-    bool _pause;
+    [HideInInspector]
+    public bool _pause;
    public GameObject[] _gameControll;
 
     public Transform checkPointPostion;
@@ -239,7 +240,7 @@ public class LevelUI : MonoBehaviour
     public void _PausePanel()
     {
         // Only opens the panel when not paused, so repeated key presses do not re-fire the Pause
-        // trigger; _resume clears the flag.
+        // trigger; the car and the clock stay frozen until _resume clears the flag.
         if (!_pause)
         {
             _pause = true;
@@ -247,6 +248,7 @@ public class LevelUI : MonoBehaviour
             _ui[1].GetComponent<Animator>().SetTrigger("Fade");
             _ui[2].GetComponent<Animator>().SetTrigger("Fade");
             _ui[0].transform.GetChild(0).transform.GetChild(1).GetComponent<Text>().text = "PAUSE";
+            _gameAssets.getPlayer().GetComponent<RigidbodyPause>().pause = true;
         }
 
     }

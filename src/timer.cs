@@ -41,7 +41,7 @@ public class timer : MonoBehaviour
 
     private void Update()
     {
-        if (_gamePlay.GameStart)
+        if (_gamePlay.GameStart && !_levelUi._pause)
         {
             if (startime)
             {

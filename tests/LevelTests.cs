@@ -162,13 +162,19 @@ public class LevelTests
     public void PauseOpensOnceUntilResumed()
     {
         Load();
+        Engine.Play(2.5f);
         Engine.Press(KeyCode.P);
         Engine.Press(KeyCode.P);
         Assert.Equal("PAUSE", Text("EndTitle"));
         Assert.Equal(1, Count("UI0 animator: Pause"));
-        Car.GetComponent<RigidbodyPause>().pause = true;
+        Assert.True(Paused);
+        Engine.Play(70);
+        Assert.Equal("TIME : 59", Text("Timer"));
+        Assert.True(Play.GameStart);
         Send("_resume");
         Assert.False(Paused);
+        Engine.Play(1);
+        Assert.Equal("TIME : 58", Text("Timer"));
         Engine.Press(KeyCode.P);
         Assert.Equal(3, Count("UI0 animator: Pause"));
     }
