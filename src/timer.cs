@@ -50,15 +50,15 @@ public class timer : MonoBehaviour
                 {
                     // In timeIncrease mode timeLeft only grows from the level time, so the timeout
                     // check below cannot fire.
-                    timeLeft += +Time.deltaTime;
+                    timeLeft += Time.deltaTime;
                 }
                 else
                 {
-                    timeLeft -= +Time.deltaTime;
+                    timeLeft -= Time.deltaTime;
                 }
                 // _timer always counts up, whichever way timeLeft moves, and is what gets recorded
                 // as the best time.
-                _timer += Time.deltaTime; ;
+                _timer += Time.deltaTime;
 
                 // Fires once; GamePlay.TimeOver clears GameStart so this block stops running.
                 if (timeLeft <= 0)
